@@ -294,23 +294,29 @@ public class ScriptsTests
 	}
 
 	[Fact]
-	public void TouchGUIFadesOutAndSlidesBackIn()
+	public void ButtonsFadeOutAndSlideBackInToTheirRestX()
 	{
 		var button = Add<TouchGUI>();
-		button.fadeInPosX = true;
-		button.transform.position = new Vector3(0.5f, 0, 0);
+		var buttonx = Add<TouchGUIx>();
+		button.transform.position = buttonx.transform.position = new Vector3(0.5f, 0, 0);
+		button.fadeInPosX = buttonx.fadeInPosX = true;
 		Run(0.02f);
 		Assert.Equal(0.3f, button.transform.position.x, 5);
 		button.fadeOutLevel();
+		buttonx.animFade();
 		Run(0.5f);
-		Assert.False(button.visible);
+		Assert.False(button.visible || buttonx.visible);
 		Assert.Equal(0, button.guiTexture.color.a, 0.05);
 		Assert.Equal(0.1f, button.transform.position.x, 5);
+		Assert.Equal(0.1f, buttonx.transform.position.x, 5);
 		button.fadeInLevel();
+		buttonx.animFade();
 		Run(1);
-		Assert.True(button.visible && !button.animFadeIn);
+		Assert.True(button.visible && !button.animFadeIn && buttonx.visible);
 		Assert.Equal(0.8f, button.guiTexture.color.a, 0.05);
 		Assert.Equal(0.5f, button.transform.position.x);
+		// TouchGUIx took its rest x again where its fade out began.
+		Assert.Equal(0.3f, buttonx.transform.position.x, 5);
 		button.fadeOutLevel();
 		Run(0.5f);
 		button.fixButton();
@@ -335,23 +341,6 @@ public class ScriptsTests
 		Run(1);
 		buttonx.gameObject.SendMessage("OnMouseDown");
 		Assert.True(buttonx.b);
-	}
-
-	[Fact]
-	public void TouchGUIxTakesItsRestPositionAgainOnFadeOut()
-	{
-		var button = Add<TouchGUIx>();
-		button.fadeInPosX = true;
-		button.transform.position = new Vector3(0.5f, 0, 0);
-		Run(0.02f);
-		button.animFade();
-		Run(0.5f);
-		Assert.False(button.visible);
-		Assert.Equal(0.1f, button.transform.position.x, 5);
-		button.animFade();
-		Run(1);
-		Assert.True(button.visible);
-		Assert.Equal(0.3f, button.transform.position.x, 5);
 	}
 
 	[Fact]
