@@ -36,10 +36,9 @@ public class TouchGUI :MonoBehaviour
 	public void Start()
 	{
 		delay_press = ConfigGame.delay_press;
-		guiTexture.color = default_color;
-		// Changed after the colour is applied, so a hidden button starts grey at 0.8 alpha and
-		// takes alpha 0 only after its first release or fade.
 		if (!visible) default_color.a = 0;
+		guiTexture.color = default_color;
+		opacity = guiTexture.color.a;
 
 		// Keeps the rest position and starts 0.2 units left or below it, for fadeIn to slide back.
 		if (fadeInPosX)
@@ -92,8 +91,7 @@ public class TouchGUI :MonoBehaviour
 		if (delay_press_temps < 0 && visible == true)
 		{
 			b = true;
-			// With a sound volume of 0.6 or less, PlayOneShot gets a zero or negative volume.
-			if ( ConfigGame.sound_volume > 0 && !button_IG ) Camera.main.audio.PlayOneShot (sound_press, ConfigGame.sound_volume-0.6f);
+			if ( ConfigGame.sound_volume > 0 && !button_IG ) Camera.main.audio.PlayOneShot (sound_press, ConfigGame.sound_volume*0.4f);
 			delay_press_temps = delay_press;
 			guiTexture.color = press_color;
 		}

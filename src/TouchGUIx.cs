@@ -31,8 +31,9 @@ public class TouchGUIx :MonoBehaviour
 	public void Start()
 	{
 		delay_press = ConfigGame.delay_press;
-		guiTexture.color = default_color;
 		if (!visible) default_color.a = 0;
+		guiTexture.color = default_color;
+		opacity = guiTexture.color.a;
 		
 		if (fadeInPosX)
 		{
@@ -76,7 +77,7 @@ public class TouchGUIx :MonoBehaviour
 		if (delay_press_temps < 0 && visible == true)
 		{
 			b = true;
-			if ( ConfigGame.sound_volume > 0 && !button_IG ) Camera.main.audio.PlayOneShot (sound_press, ConfigGame.sound_volume-0.6f);
+			if ( ConfigGame.sound_volume > 0 && !button_IG ) Camera.main.audio.PlayOneShot (sound_press, ConfigGame.sound_volume*0.4f);
 			delay_press_temps = delay_press;
 			guiTexture.color = press_color;
 		}

@@ -272,6 +272,9 @@ public class ScriptsTests
 		Assert.True(button.b);
 		button.gameObject.SendMessage("OnMouseUp");
 		Assert.False(button.b);
+		ConfigGame.sound_volume = 0.5f;
+		button.gameObject.SendMessage("OnMouseDown");
+		Assert.Equal(0.2f, camera.oneShots.Last().volumeScale, 5);
 	}
 
 	[Fact]
@@ -300,12 +303,23 @@ public class ScriptsTests
 		var buttonx = Add<TouchGUIx>();
 		button.transform.position = buttonx.transform.position = new Vector3(0.5f, 0, 0);
 		button.fadeInPosX = buttonx.fadeInPosX = true;
+		// In-game buttons are never reset by a press delay: they fade from the alpha Start shows.
+		var held = Add<TouchGUI>();
+		var heldx = Add<TouchGUIx>();
+		var hiddenx = Add<TouchGUIx>();
+		held.button_IG = heldx.button_IG = hiddenx.button_IG = true;
+		hiddenx.visible = false;
 		Run(0.02f);
 		Assert.Equal(0.3f, button.transform.position.x, 5);
+		Assert.Equal(0, hiddenx.guiTexture.color.a);
 		button.fadeOutLevel();
 		buttonx.animFade();
+		held.fadeOutLevel();
+		heldx.animFade();
 		Run(0.5f);
 		Assert.False(button.visible || buttonx.visible);
+		Assert.Equal(0, held.guiTexture.color.a, 0.05);
+		Assert.Equal(0, heldx.guiTexture.color.a, 0.05);
 		Assert.Equal(0, button.guiTexture.color.a, 0.05);
 		Assert.Equal(0.1f, button.transform.position.x, 5);
 		Assert.Equal(0.1f, buttonx.transform.position.x, 5);
