@@ -88,11 +88,11 @@ public class TextScoreScript : MonoBehaviour
             this.timeStopedScore += Time.fixedDeltaTime;
         }
         // Paused time is removed; 10 units per second, so 2.35 s gives 24.
-        int num = Mathf.CeilToInt((Time.timeSinceLevelLoad - this.timeStopedScore) * 10f);
+        int newScore = Mathf.CeilToInt((Time.timeSinceLevelLoad - this.timeStopedScore) * 10f);
         // Only whole seconds update the score, e.g. 20 or 30.
-        if (num % 10 == 0)
+        if (newScore % 10 == 0)
         {
-            this.score = num;
+            this.score = newScore;
         }
     }
 
